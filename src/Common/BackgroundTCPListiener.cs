@@ -8,7 +8,7 @@ namespace PublicLibrary.Common;
 /// Listens on IPv4 port 20059 on all interfaces and holds at most one accepted connection, the
 /// latest.
 /// </summary>
-class BackgroundTCPListiener
+public class BackgroundTCPListiener
 {
 	private bool isExit = false;
 	private Socket? serverSocket;
