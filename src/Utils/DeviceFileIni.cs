@@ -4,7 +4,7 @@ using System.IO;
 namespace PublicLibrary.Utils
 {
     /// <summary>
-    /// A plain ini file of key=value lines.
+    /// A plain ini file of key=value lines, read as PropertyOper reads them.
     /// </summary>
     public class DeviceFileIni
     {
@@ -13,7 +13,7 @@ namespace PublicLibrary.Utils
         /// </summary>
         public static string ReadConfig(string path, string key)
         {
-            return Find(path, key) ?? "";
+            return new PropertyOper(path).getProperty(key, "");
         }
 
         /// <summary>
@@ -39,23 +39,7 @@ namespace PublicLibrary.Utils
         /// </summary>
         public static bool ContainsKey(string path, string key)
         {
-            return Find(path, key) != null;
-        }
-
-        private static string Find(string path, string key)
-        {
-            if (!File.Exists(path))
-            {
-                return null;
-            }
-            foreach (string line in File.ReadAllLines(path))
-            {
-                if (KeyOf(line) == key)
-                {
-                    return line.Substring(line.IndexOf('=') + 1).Trim();
-                }
-            }
-            return null;
+            return new PropertyOper(path).ContainsKey(key);
         }
 
         private static string KeyOf(string line)
