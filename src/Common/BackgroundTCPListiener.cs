@@ -96,13 +96,25 @@ public class BackgroundTCPListiener
 				{
 					// Drops the previous connection before waiting for the next, so each new
 					// client replaces the last.
-					CloseConnectedSocket();
+					lock (this)
+					{
+						CloseConnectedSocket();
+					}
 					try
 					{
 						Log.Info("BackgroundTCPListiener is accepting...");
 						// Errors here are swallowed and the accept loop retries until isExit is
 						// set.
-						this.socketChannelCur = this.serverSocket.Accept();
+						Socket accepted = this.serverSocket.Accept();
+						lock (this)
+						{
+							// A connection accepted while Stop ran is closed rather than kept.
+							this.socketChannelCur = accepted;
+							if (this.isExit)
+							{
+								CloseConnectedSocket();
+							}
+						}
 						Log.Info("New TCP connect coming: " + this.socketChannelCur?.ToString());
 					}
 					catch (Exception) { }

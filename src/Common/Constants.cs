@@ -289,9 +289,7 @@ namespace PublicLibrary.Common
             }
             url += "?p=tcds";
             url = url + "&t=" + TimeUtils.GetCurrentTimeMillis().ToString();
-            // The account is appended without encoding, so characters such as & or spaces in it
-            // pass into the URL as they are.
-            url = url + "&account=" + account;
+            url = url + "&account=" + UrlEncode(account, Encoding.UTF8);
             url = url + "&version=" + GetVersion();
             url = url + "&pid=" + PRODUCT_ID.ToString();
             url = url + "&language=" + LanguageUtils.GetCurrentLanguage();
@@ -603,9 +601,9 @@ namespace PublicLibrary.Common
                             ClearInvalidBrowserCache(s);
                         }
                     }
-                    // Subdirectories are removed after being emptied, but the root cache folder
-                    // itself is kept so the browser can reuse it.
-                    if (!WEB_BROWER_CACHE_PATH.Equals(dir))
+                    // Subdirectories are removed once emptied, so one still holding a kept Cookies
+                    // file stays; the root cache folder itself is kept so the browser can reuse it.
+                    if (!WEB_BROWER_CACHE_PATH.Equals(dir) && Directory.GetFileSystemEntries(dir).Length == 0)
                     {
                         Directory.Delete(dir, true);
                     }

@@ -28,11 +28,11 @@ public class RadioButtonIsCheckedConverter : IValueConverter
 			return null!;
 		}
 
-		// Unchecked yields null.
+		// Unchecked leaves the source as it is: the newly checked button of the group sets it.
 		if ((bool)value)
 		{
 			return parameter.ToString();
 		}
-		return null!;
+		return Binding.DoNothing;
 	}
 }

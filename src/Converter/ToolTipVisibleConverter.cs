@@ -62,8 +62,8 @@ public class ToolTipVisibleConverter : IValueConverter
 					btn.FontSize,
 					btn.Foreground);
 
-		// An unset Width is NaN, so this comparison is false and the tooltip stays hidden.
-		if (formattedText.Width > btn.Width)
+		// The laid-out width less padding and border is the room the text has; Width is NaN when unset.
+		if (formattedText.Width > btn.ActualWidth - btn.Padding.Left - btn.Padding.Right - btn.BorderThickness.Left - btn.BorderThickness.Right)
 		{
 			return true;
 		}

@@ -22,6 +22,10 @@ namespace PublicLibrary.Tests
             string cache = Constants.WEB_BROWER_CACHE_PATH + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(cache + "sub");
             File.WriteAllText(cache + "sub" + Path.DirectorySeparatorChar + "f", "x");
+            string profile = cache + "Default" + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(profile);
+            File.WriteAllText(profile + "Cookies", "x");
+            File.WriteAllText(profile + "data_2", "x");
             File.WriteAllText(cache + "Cookies", "x");
             File.WriteAllText(cache + "data_1", "x");
             string[] names = { "Firefox-test", "Firefox-test2", "Unknown-test" };
@@ -51,7 +55,8 @@ namespace PublicLibrary.Tests
             Assert.Contains(Constants.GetServerIp(Constants.IndexUrl), InternectCheckHelper.InternetUrls);
             string exe = Process.GetCurrentProcess().MainModule.FileName.Replace("\\", "\\\\");
             Assert.Equal("@=\"\\\"" + exe + "\\\" \\\"%1\\\"\"", File.ReadAllText(Constants.APP_TEMP_REG_FILE));
-            Assert.Equal(new[] { cache + "Cookies" }, Directory.GetFileSystemEntries(cache));
+            Assert.Equal(new[] { cache + "Cookies", cache + "Default" }, Directory.GetFileSystemEntries(cache).OrderBy(e => e, System.StringComparer.Ordinal));
+            Assert.Equal(new[] { profile + "Cookies" }, Directory.GetFileSystemEntries(profile));
             var firefox = Assert.Single(Constants.BROWSERS_COMBOBOX, b => b.Key == "firefox");
             Assert.Equal("Mozilla Firefox", firefox.Name);
             Assert.StartsWith("/opt/Firefox-test", firefox.Path);
