@@ -89,7 +89,7 @@ public class BackgroundTCPListiener
 			try
 			{
 				this.serverSocket = new Socket(AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, ProtocolType.Tcp);
-				IPEndPoint ipAdr = new IPEndPoint(IPAddress.Any, 20059);
+				IPEndPoint ipAdr = new IPEndPoint(IPAddress.Any, Constants.DEFAULT_BACKGROUND_LISTENER_TCP_PORT);
 				this.serverSocket.Bind(ipAdr);
 				this.serverSocket.Listen(100);
 				while (!this.isExit)
@@ -124,7 +124,7 @@ public class BackgroundTCPListiener
 			{
 				// A bind or listen failure, such as the port already in use, stops the listener
 				// for good.
-				Log.Error("BackgroundTCPListiener bind [" + 20059 + "]: " + err.Message);
+				Log.Error("BackgroundTCPListiener bind [" + Constants.DEFAULT_BACKGROUND_LISTENER_TCP_PORT + "]: " + err.Message);
 				Stop();
 				break;
 			}
