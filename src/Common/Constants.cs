@@ -432,7 +432,7 @@ namespace PublicLibrary.Common
         {
             try
             {
-                ConfigSetting.SetKeyAndVal("SESS_ID_MD5", DesUtils.Encrypt(val));
+                ConfigSetting.SetKeyAndVal(ConfigSetting.KEY_SESSION_ID_ENCRYPTION, DesUtils.Encrypt(val));
             }
             catch (Exception ex)
             {
@@ -446,7 +446,7 @@ namespace PublicLibrary.Common
             // ClientSessionIdEncrypToLocal read back and decrypted.
             if (PublicLibrary.Utils.StringUtils.IsNullOrEmpty(SessionId))
             {
-                SessionId = ConfigSetting.GetStringValByKey("SESS_ID_MD5");
+                SessionId = ConfigSetting.GetStringValByKey(ConfigSetting.KEY_SESSION_ID_ENCRYPTION);
                 if (!PublicLibrary.Utils.StringUtils.IsNullOrEmpty(SessionId))
                 {
                     SessionId = DesUtils.Decrypt(SessionId);
